@@ -41,6 +41,7 @@ namespace UnityEngine
 			if (level >= 0) {
 				Application.level = -1;
 				scene.Clear ();
+				GUI.drawn.Clear ();
 				build (level);
 			}
 		}
