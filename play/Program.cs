@@ -31,9 +31,10 @@ for (string line; !Application.quit && (line = Console.ReadLine ()) != null;) {
 		break;
 	default:
 		foreach (var word in line.Split (' ', StringSplitOptions.RemoveEmptyEntries))
-			if (!int.TryParse (word, out frames) && Enum.TryParse<KeyCode> (word, out var key))
+			if (int.TryParse (word, out var count))
+				frames = count;
+			else if (Enum.TryParse<KeyCode> (word, out var key))
 				Input.keys.Add (key);
-		frames = Math.Max (frames, 1);
 		break;
 	}
 	for (int i = 0; i < frames && !Application.quit; i++)
@@ -60,9 +61,6 @@ void Draw (GameObject o, string what, bool? shown, object detail)
 		Console.WriteLine ($"   {o.name} {what} at {o.transform.position}: {(shown == true ? "shown" : "hidden")} {detail}");
 }
 
-/// <summary>
-/// The levels' scenes, as Unity would load them.
-/// </summary>
 public static class Levels
 {
 	public static void Build (int level)
@@ -107,9 +105,7 @@ public static class Levels
 		return menu;
 	}
 
-	/// <summary>
-	/// An item beside the menu's cursor, sending OnMouseOverItem up to the menu when hovered.
-	/// </summary>
+	// An item beside the menu's cursor, sending OnMouseOverItem up to the menu when hovered.
 	public static T Item<T> (ItemSelector menu, string name, float y) where T : MonoBehaviour, new()
 	{
 		var item = Sprite (name, menu.cursor.transform.position.x + 2, y, "Untagged");
@@ -132,9 +128,7 @@ public static class Levels
 		return character;
 	}
 
-	/// <summary>
-	/// A box of one reality, with a plain sprite as the prefab of its copy.
-	/// </summary>
+	// A box of one reality, with a plain sprite as the prefab of its copy.
 	public static FixReality Box (string name, string reality, float x, Color color)
 	{
 		var box = Sprite (name, x, -2, "Untagged");
@@ -149,10 +143,7 @@ public static class Levels
 		return fix;
 	}
 
-	/// <summary>
-	/// A sprite object at (x, y).
-	/// </summary>
-	static GameObject Sprite (string name, float x, float y, string tag)
+	public static GameObject Sprite (string name, float x, float y, string tag)
 	{
 		var sprite = new GameObject (name) { tag = tag };
 		sprite.transform.position = new Vector3 (x, y, 0);

@@ -5,9 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-/// <summary>
-/// Each test starts from a cleared scene, with what the engine prints kept in output.
-/// </summary>
+// Each test starts from a cleared scene, with what the engine prints kept in output.
 public abstract class Scene
 {
 	protected StringWriter output = new StringWriter ();
@@ -26,6 +24,8 @@ public abstract class Scene
 		Console.SetOut (output);
 	}
 
+	protected string Printed => output.ToString ();
+
 	protected static void Frames (int count, params KeyCode[] keys)
 	{
 		Input.keys.UnionWith (keys);
@@ -34,24 +34,34 @@ public abstract class Scene
 		Input.keys.Clear ();
 	}
 
-	protected static ItemSelector Selector (GameObject cursor)
+	protected static GameObject Find (string name) => Engine.scene.Find (o => o.name == name);
+
+	// A wide kinematic body at y, as the map is.
+	protected static void Ground (float y, string tag)
 	{
-		var selector = new GameObject ("menu").AddComponent<ItemSelector> ();
-		selector.cursor = cursor;
-		return selector;
+		var ground = Levels.Sprite (tag, 0, y, tag);
+		ground.transform.localScale = new Vector3 (40, 1, 1);
+		ground.AddComponent<Rigidbody2D> ().isKinematic = true;
 	}
 
-	/// <summary>
-	/// A menu item under the selector, as the menu scene holds it.
-	/// </summary>
-	protected static GameObject Item<T> (ItemSelector selector, float y) where T : MonoBehaviour, new()
+	// Three moves of 0.02 send once; SetPosition and a read stream set the position, a written
+	// stream carries it.
+	protected void Syncs (GameObject body)
 	{
-		var item = new GameObject (typeof (T).Name);
-		item.transform.position = new Vector3 (0, y, 0);
-		item.transform.parent = selector.transform;
-		item.AddComponent<T> ();
-		item.AddComponent<MouseOverMessage> ().message = "OnMouseOverItem";
-		selector.targets.Add (item);
-		return item;
+		body.GetComponent<Rigidbody2D> ().isKinematic = true;
+		Frames (1);
+		output.GetStringBuilder ().Clear ();
+		for (int i = 1; i <= 3; i++) {
+			body.transform.position += new Vector3 (0.02f, 0, 0);
+			Frames (1);
+			Assert.Equal (i == 3, Printed.Contains ("SetPosition"));
+		}
+		body.Send ("SetPosition", new Vector3 (4, 5, 0));
+		Assert.Equal (5, body.transform.position.y);
+		body.Send ("OnSerializeNetworkView", new BitStream { value = new Vector3 (1, 2, 0) }, new NetworkMessageInfo ());
+		Assert.Equal (2, body.transform.position.y);
+		var stream = new BitStream { isWriting = true };
+		body.Send ("OnSerializeNetworkView", stream, new NetworkMessageInfo ());
+		Assert.Equal (1, stream.value.x);
 	}
 }

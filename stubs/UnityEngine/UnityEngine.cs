@@ -10,14 +10,12 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		public static List<GameObject> scene = new List<GameObject> ();
+		public static List<GameObject> scene = new ();
 		public static Action<int> build;
-		static HashSet<(Rigidbody2D, Rigidbody2D)> touching = new HashSet<(Rigidbody2D, Rigidbody2D)> ();
+		static HashSet<(Rigidbody2D, Rigidbody2D)> touching = new ();
 
-		/// <summary>
-		/// Start once for each new behaviour, Update on all, a physics step, OnGUI, then the level
-		/// that LoadLevel asked for.
-		/// </summary>
+		// Start once for each new behaviour, Update on all, a physics step, OnGUI, then the level
+		// that LoadLevel asked for.
 		public static void Frame ()
 		{
 			Time.time += Time.deltaTime;
@@ -124,9 +122,8 @@ namespace UnityEngine
 			Require (name, found);
 		}
 
-		/// <summary>
-		/// Calls the method of that name, whatever its access, on each behaviour; false where none has it.
-		/// </summary>
+		// Calls the method of that name, whatever its access, on each behaviour; false where none
+		// has it.
 		public bool Send (string name, params object[] args)
 		{
 			bool found = false;
@@ -181,9 +178,7 @@ namespace UnityEngine
 		public Transform parent;
 	}
 
-	/// <summary>
-	/// Unit mass; its box is position ± |localScale|/2.
-	/// </summary>
+	// Unit mass; its box is position ± |localScale|/2.
 	public class Rigidbody2D : Component
 	{
 		public bool isKinematic;
@@ -212,9 +207,7 @@ namespace UnityEngine
 
 	public static class Physics2D
 	{
-		/// <summary>
-		/// Every body whose box the segment meets, nearest first.
-		/// </summary>
+		// Every body whose box the segment meets, nearest first.
 		public static RaycastHit2D[] RaycastAll (Vector2 origin, Vector2 direction, float distance)
 		{
 			var hits = new List<(float, Rigidbody2D)> ();
@@ -229,13 +222,9 @@ namespace UnityEngine
 			return hits.OrderBy (h => h.Item1).Select (h => new RaycastHit2D { rigidbody = h.Item2 }).ToArray ();
 		}
 
+		// Where d is 0, a and b are infinite: no limit inside the slab, a miss outside.
 		static void Clip (float o, float d, float lo, float hi, ref float near, ref float far)
 		{
-			if (d == 0) {
-				if (o < lo || o > hi)
-					far = -1;
-				return;
-			}
 			float a = (lo - o) / d, b = (hi - o) / d;
 			near = Math.Max (near, Math.Min (a, b));
 			far = Math.Min (far, Math.Max (a, b));
@@ -259,7 +248,7 @@ namespace UnityEngine
 
 	public class GUIText : Behaviour
 	{
-		public Material material = new Material ();
+		public Material material = new ();
 	}
 
 	public class Material
@@ -343,17 +332,15 @@ namespace UnityEngine
 
 		public Rect (float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 
-		public override string ToString () => $"(x:{x}, y:{y}, width:{width}, height:{height})";
+		public override string ToString () => $"({x}, {y}, {width}, {height})";
 	}
 
 	public enum KeyCode { W, A, S, D, UpArrow, DownArrow, Return, KeypadEnter }
 
-	/// <summary>
-	/// The keys of a frame count as both down and held.
-	/// </summary>
+	// The keys of a frame count as both down and held.
 	public static class Input
 	{
-		public static HashSet<KeyCode> keys = new HashSet<KeyCode> ();
+		public static HashSet<KeyCode> keys = new ();
 
 		public static bool GetKey (KeyCode key) => keys.Contains (key);
 
@@ -383,22 +370,20 @@ namespace UnityEngine
 
 	public static class PlayerPrefs
 	{
-		static Dictionary<string, string> values = new Dictionary<string, string> ();
+		static Dictionary<string, string> values = new ();
 
 		public static string GetString (string key) => values.GetValueOrDefault (key, "");
 
 		public static void SetString (string key, string value) => values[key] = value;
 	}
 
-	/// <summary>
-	/// What a frame's OnGUI drew, in order; a clicked label and the text typed into a field (by its
-	/// place in that order) count for one frame.
-	/// </summary>
+	// What a frame's OnGUI drew, in order; a clicked label and the text typed into a field (by its
+	// place in that order) count for one frame.
 	public static class GUI
 	{
-		public static List<string> drawn = new List<string> ();
+		public static List<string> drawn = new ();
 		public static string clicked;
-		public static Dictionary<int, string> typed = new Dictionary<int, string> ();
+		public static Dictionary<int, string> typed = new ();
 		internal static int fields;
 
 		public static string TextField (Rect position, string text, int maxLength)
@@ -445,9 +430,7 @@ namespace UnityEngine
 
 		public static void Disconnect (int timeout) => peerType = NetworkPeerType.Disconnected;
 
-		/// <summary>
-		/// A player joins; on a server every object gets OnPlayerConnected.
-		/// </summary>
+		// A player joins; on a server every object gets OnPlayerConnected.
 		public static void Join ()
 		{
 			connections = connections.Append (new NetworkPlayer ()).ToArray ();
@@ -470,9 +453,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>
-	/// A stream that writes into value, or reads from it.
-	/// </summary>
+	// A stream that writes into value, or reads from it.
 	public class BitStream
 	{
 		public bool isWriting;

@@ -1,0 +1,64 @@
+using UnityEngine;
+using Xunit;
+
+public class CharacterTests : Scene
+{
+	GameObject hero;
+
+	public CharacterTests () => hero = Levels.Character ("Player1", "White", 0);
+
+	[Fact]
+	public void WhiteOnTheServerWalksTurnsJumpsAndLands ()
+	{
+		Ground (-3, "Map");
+		Network.peerType = NetworkPeerType.Server;
+		Frames (5, KeyCode.A);
+		Assert.Equal (-0.6f, hero.transform.position.x, 3);
+		Assert.Equal (-1, hero.transform.localScale.x);
+		Frames (1, KeyCode.D);
+		Assert.Equal (1, hero.transform.localScale.x);
+		Frames (1, KeyCode.W);
+		Assert.Contains ("[sound] jump", Printed);
+		Frames (10);
+		Assert.True (hero.transform.position.y > -1);
+		Frames (100);
+		Assert.Equal (-2, hero.transform.position.y, 3);
+		Assert.Contains ("Player1.SetPosition", Printed);
+	}
+
+	[Fact]
+	public void InTheAirAThirdOfRunSpeedWithNoTurningAndNoJump ()
+	{
+		Frames (1);
+		Frames (1, KeyCode.A, KeyCode.W);
+		Assert.Equal (-0.04f, hero.transform.position.x, 3);
+		Assert.Equal (1, hero.transform.localScale.x);
+		Assert.DoesNotContain ("[sound]", Printed);
+	}
+
+	[Fact]
+	public void TheLastHitOfTheRayDecidesGrounded ()
+	{
+		Ground (-3, "Map");
+		Ground (-3.8f, "Rock");
+		Frames (1);
+		Frames (1, KeyCode.W);
+		Assert.DoesNotContain ("[sound]", Printed);
+	}
+
+	[Fact]
+	public void TheOtherColourIsKinematic ()
+	{
+		var black = Levels.Character ("Player2", "Black", 3);
+		Network.peerType = NetworkPeerType.Client;
+		Frames (1);
+		Assert.True (hero.GetComponent<Rigidbody2D> ().isKinematic);
+		Assert.False (black.GetComponent<Rigidbody2D> ().isKinematic);
+		Network.peerType = NetworkPeerType.Server;
+		Frames (1);
+		Assert.True (black.GetComponent<Rigidbody2D> ().isKinematic);
+	}
+
+	[Fact]
+	public void PositionsAreSentAfterMovesAddingUpPastAndTakenOverWhenReceived () => Syncs (hero);
+}
