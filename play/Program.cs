@@ -77,9 +77,7 @@ public static class Levels
 		var manager = new GameObject ("NetworkManager");
 		manager.AddComponent<NetworkManager> ();
 		manager.AddComponent<NetworkView> ();
-		var map = Sprite ("Map", 0, -3, "Map");
-		map.transform.localScale = new Vector3 (40, 1, 1);
-		map.AddComponent<Rigidbody2D> ().isKinematic = true;
+		Ground ("Map", -3);
 		var camera = new GameObject ("Camera").AddComponent<FollowTarget> ();
 		camera.transform.position = new Vector3 (0, 0, -10);
 		camera.Player1 = Character ("Player1", "White", -3);
@@ -141,6 +139,14 @@ public static class Levels
 		fix.reality = reality;
 		fix.virtualObjectPref = copy;
 		return fix;
+	}
+
+	// A wide kinematic body at y, named and tagged alike, as the map is.
+	public static void Ground (string tag, float y)
+	{
+		var ground = Sprite (tag, 0, y, tag);
+		ground.transform.localScale = new Vector3 (40, 1, 1);
+		ground.AddComponent<Rigidbody2D> ().isKinematic = true;
 	}
 
 	public static GameObject Sprite (string name, float x, float y, string tag)

@@ -10,7 +10,7 @@ public class CharacterTests : Scene
 	[Fact]
 	public void WhiteOnTheServerWalksTurnsJumpsAndLands ()
 	{
-		Ground (-3, "Map");
+		Levels.Ground ("Map", -3);
 		Network.peerType = NetworkPeerType.Server;
 		Frames (5, KeyCode.A);
 		Assert.Equal (-0.6f, hero.transform.position.x, 3);
@@ -39,8 +39,8 @@ public class CharacterTests : Scene
 	[Fact]
 	public void TheLastHitOfTheRayDecidesGrounded ()
 	{
-		Ground (-3, "Map");
-		Ground (-3.8f, "Rock");
+		Levels.Ground ("Map", -3);
+		Levels.Ground ("Rock", -3.8f);
 		Frames (1);
 		Frames (1, KeyCode.W);
 		Assert.DoesNotContain ("[sound]", Printed);

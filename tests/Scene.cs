@@ -36,14 +36,6 @@ public abstract class Scene
 
 	protected static GameObject Find (string name) => Engine.scene.Find (o => o.name == name);
 
-	// A wide kinematic body at y, as the map is.
-	protected static void Ground (float y, string tag)
-	{
-		var ground = Levels.Sprite (tag, 0, y, tag);
-		ground.transform.localScale = new Vector3 (40, 1, 1);
-		ground.AddComponent<Rigidbody2D> ().isKinematic = true;
-	}
-
 	// Three moves of 0.02 send once; SetPosition and a read stream set the position, a written
 	// stream carries it.
 	protected void Syncs (GameObject body)
