@@ -44,10 +44,12 @@ public class CharacterController : MonoBehaviour {
 		
 		if (Network.isClient && reality == "White") {
 			rigidbody2D.isKinematic = true;
+			controlable = false;
 		}
 	    
         if (reality == "Black" && Network.isServer) {
 			rigidbody2D.isKinematic = true;
+			controlable = false;
 		}
 		
 	}
@@ -101,7 +103,7 @@ public class CharacterController : MonoBehaviour {
 		      }
 		}
 		
-		// lastPosition changes only when a position is sent, so small steps add up: three moves of
+		// lastPosition changes only when a position is sent or received, so small steps add up: three moves of
 		// 0.02 send once the total passes 0.05.
 		if(Vector3.Distance(transform.position, lastPosition) > minimumMovement){
 		lastPosition = transform.position;
@@ -113,7 +115,7 @@ public class CharacterController : MonoBehaviour {
            // Only the last hit decides the result: jump becomes true when that hit's body is
            // tagged "Map", otherwise false.
            for (int i =0; i < hits.Length; i++ ) {
-		      if (hits[i].rigidbody.gameObject.tag == "Map") {
+		      if (hits[i].rigidbody != null && hits[i].rigidbody.gameObject.tag == "Map") {
 		        jump = true;					
 			      }
 			           else {
@@ -136,12 +138,14 @@ public class CharacterController : MonoBehaviour {
 		Vector3 receivedPosition = Vector3.zero;
 		stream.Serialize(ref receivedPosition);
 		transform.position = receivedPosition;
+		lastPosition = receivedPosition;
      }
 	}
 	
 	[RPC]
 	void SetPosition(Vector3 newPosition){
 	transform.position = newPosition;
+	lastPosition = newPosition;
 		
 	}
 }

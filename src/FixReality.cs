@@ -20,7 +20,7 @@ public class FixReality : MonoBehaviour {
 	
 	void Update(){
 		
-		// Same 0.05 threshold as the character, counted from the last position sent.
+		// Same 0.05 threshold as the character, counted from the last position sent or received.
 		if(Vector3.Distance(transform.position, lastPosition) > minimumMovement){
 		lastPosition = transform.position;
 		networkView.RPC("SetPosition",RPCMode.Others, transform.position);
@@ -42,9 +42,8 @@ public class FixReality : MonoBehaviour {
 	}
 	
 	void OnCollisionEnter2D(Collision2D coll) {
-		// This repeats the check in CheckReality, so virtualObject has always been created when
-		// the copy is moved here.
-		if (coll.rigidbody.gameObject.tag == "Player" && reality != PlayerPrefs.GetString("playerType")) {
+		// Only an object that CheckReality gave a copy moves it, whatever the saved side is now.
+		if (coll.rigidbody.gameObject.tag == "Player" && virtualObject != null) {
 		   virtualObject.transform.position = transform.position;
 		   virtualObject.transform.rotation = transform.rotation;
 		}
@@ -59,12 +58,14 @@ public class FixReality : MonoBehaviour {
 		Vector3 receivedPosition = Vector3.zero;
 		stream.Serialize(ref receivedPosition);
 		transform.position = receivedPosition;
+		lastPosition = receivedPosition;
      }
 	}
 	
 	[RPC]
 	void SetPosition(Vector3 newPosition){
 	   transform.position = newPosition;
+	   lastPosition = newPosition;
 		
 	}
 	

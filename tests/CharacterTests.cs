@@ -47,16 +47,19 @@ public class CharacterTests : Scene
 	}
 
 	[Fact]
-	public void TheOtherColourIsKinematic ()
+	public void TheOtherColourIsKinematicAndNotDriven ()
 	{
 		var black = Levels.Character ("Player2", "Black", 3);
+		Levels.Ground ("Map", -3);
 		Network.peerType = NetworkPeerType.Client;
-		Frames (1);
+		Frames (1, KeyCode.A);
 		Assert.True (hero.GetComponent<Rigidbody2D> ().isKinematic);
+		Assert.Equal (1, hero.transform.localScale.x);
 		Assert.False (black.GetComponent<Rigidbody2D> ().isKinematic);
 		Network.peerType = NetworkPeerType.Server;
-		Frames (1);
+		Frames (1, KeyCode.D);
 		Assert.True (black.GetComponent<Rigidbody2D> ().isKinematic);
+		Assert.Equal (-1, black.transform.localScale.x);
 	}
 
 	[Fact]

@@ -36,8 +36,8 @@ public abstract class Scene
 
 	protected static GameObject Find (string name) => Engine.scene.Find (o => o.name == name);
 
-	// Three moves of 0.02 send once; SetPosition and a read stream set the position, a written
-	// stream carries it.
+	// Three moves of 0.02 send once; SetPosition and a read stream set the position, which is not
+	// sent back, and a written stream carries it.
 	protected void Syncs (GameObject body)
 	{
 		body.GetComponent<Rigidbody2D> ().isKinematic = true;
@@ -50,8 +50,12 @@ public abstract class Scene
 		}
 		body.Send ("SetPosition", new Vector3 (4, 5, 0));
 		Assert.Equal (5, body.transform.position.y);
+		output.GetStringBuilder ().Clear ();
+		Frames (1);
 		body.Send ("OnSerializeNetworkView", new BitStream { value = new Vector3 (1, 2, 0) }, new NetworkMessageInfo ());
 		Assert.Equal (2, body.transform.position.y);
+		Frames (1);
+		Assert.DoesNotContain ("SetPosition", Printed);
 		var stream = new BitStream { isWriting = true };
 		body.Send ("OnSerializeNetworkView", stream, new NetworkMessageInfo ());
 		Assert.Equal (1, stream.value.x);

@@ -19,6 +19,8 @@ public class WorldTests : Scene
 		Assert.Equal (3, copy.transform.position.x);
 		black.gameObject.Send ("SetPosition", new Vector3 (10, 0, 0));
 		Levels.Character ("Player1", "White", 10).transform.position = new Vector3 (10, 1, 0);
+		Levels.Character ("Player2", "Black", 0).transform.position = white.transform.position + new Vector3 (0, 0.9f, 0);
+		PlayerPrefs.SetString ("playerType", "Black"); // as SpawnPlayer may store after Start
 		Frames (1);
 		Assert.Equal (10, copy.transform.position.x);
 	}
