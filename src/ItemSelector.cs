@@ -19,15 +19,14 @@ public class ItemSelector : MonoBehaviour
 	{
 
 		if (Input.GetKeyDown (KeyCode.UpArrow) || Input.GetKeyDown (KeyCode.W)) {
-		  // Wraps from the first item to the last; the chosen index is assigned back into
-		  // currentTarget by the conditional.
-		  currentTarget = (currentTarget > 0) ? currentTarget -= 1 : currentTarget = targets.Count - 1;
+		  // Wraps from the first item to the last.
+		  currentTarget = (currentTarget > 0) ? currentTarget - 1 : targets.Count - 1;
 			UpdateCursor ();
 		}
 	
 		if (Input.GetKeyDown (KeyCode.DownArrow) || Input.GetKeyDown (KeyCode.S)) {
 			// Wraps from the last item back to index 0.
-			currentTarget = (currentTarget < targets.Count - 1) ? currentTarget += 1 : currentTarget = 0;
+			currentTarget = (currentTarget < targets.Count - 1) ? currentTarget + 1 : 0;
 			UpdateCursor ();
 		}
 
